@@ -1,0 +1,10 @@
+/// <summary>
+/// Unity stores enum fields as integers, so reordering members remaps saved choices.
+/// </summary>
+public enum Select
+{
+    BeginMetod,
+    OpenObject,
+    CloseObject,
+    OpenScene
+}

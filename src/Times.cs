@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Unity stores enum fields as integers, so reordering members remaps saved choices.
+/// </summary>
+public enum Times
+{
+    Timer,Stopwatch
+}
