@@ -46,7 +46,7 @@ public class FerstGame : MonoBehaviour {
 		Object13.SetActive (false);
 		ObjectRyka.SetActive (false);
 		Debug.Log (StartPos13);
-		Object13.transform.position = StartPos10;
+		Object13.transform.position = StartPos13;
 		ObjectRyka.transform.position = StartPos10;
 	}
 

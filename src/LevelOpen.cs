@@ -57,7 +57,7 @@ public class LevelOpen : MonoBehaviour
 
                     foreach (Transform n in t.transform)
                     {                      
-                        int _Stars = BaseProfile.Instance.GetLevelStars(NumberLevel);
+                        int _Stars = BaseProfile.Instance.GetLevelStars(int.Parse(BaseProfile.Instance.CurrentMode.ToString() + NumberLevel));
                         // Star3 lights with one or more stars, Star2 with two, Star1 with three.
                         if (n.name == "Star3")
                         {
