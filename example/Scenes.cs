@@ -168,8 +168,7 @@ public partial class Host
         GameObject win = Make("WinPanel", play.gameObject);
         play.Panels = new[] { win };
         play.TextTime = Add<Text>("Time", win);
-        play.Stars = Enumerable.Range(1, 3).Select(s => Make("Star" + s, win)).ToArray();
-        Array.ForEach(play.Stars, s => s.AddComponent<Image>());
+        play.Stars = Enumerable.Range(1, 3).Select(s => Add<Image>("Star" + s, win).gameObject).ToArray();
         Back(win, Scenes.LevelGrid);
         win.SetActive(false);
         panels.Add(win);
