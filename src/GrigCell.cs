@@ -31,6 +31,8 @@ public class GrigCell : MonoBehaviour {
             CountCell[i] = child.gameObject;
             i++;
         }
+        Ups = Upgrade;
+        Downs = NonUpgrade;
         // Per-level locked cells, keyed by board size and level; indices are child positions, so
         // reordering children in the scene moves the locks.
         if (Count == 9)
@@ -186,7 +188,7 @@ public class GrigCell : MonoBehaviour {
 
     /// <summary>
     /// Runs from Update about 0.1 s after start rather than in Start, so it rebuilds CountCell
-    /// after the lock sprites are set and only then publishes the static Ups and Downs hooks.
+    /// after the lock sprites are set and publishes the static Ups and Downs hooks again.
     /// </summary>
     void Starts()
     {

@@ -39,7 +39,7 @@ public class XMLWork : MonoBehaviour
         foreach (XmlNode xmln in Rows)
         {
             // Only entries whose position matches their Row number get a value; others stay null.
-            if(xmln.Attributes["Name"].Value == "Row" + (Lenth+1))
+            if(xmln.Attributes["name"].Value == "Row" + (Lenth+1))
             {
                 ValueRows[Lenth] = xmln.Attributes["name"].Value;
             }

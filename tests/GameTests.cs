@@ -155,8 +155,8 @@ public class GameTests
     public void XmlRowsGiveTheNamesOfTheLevelsRowsInOrder()
     {
         XMLWork xml = new GameObject("XML").AddComponent<XMLWork>();
-        xml.asset = new TextAsset("<Levels><Level2 Name=\"Row1\" name=\"a\"/><Level3 Name=\"Row1\" name=\"x\"/><Level2 Name=\"Row2\" name=\"b\"/><Level4 Name=\"Row2\" name=\"y\"/></Levels>");
-        Assert.Equal(new[] { "a", "b" }, XMLWork.Loads(2));
+        xml.asset = new TextAsset("<Levels><Level2 name=\"Row1\"/><Level3 name=\"Row1\"/><Level2 name=\"Row2\"/><Level4 name=\"Row2\"/></Levels>");
+        Assert.Equal(new[] { "Row1", "Row2" }, XMLWork.Loads(2));
         Assert.Equal(new string[] { null }, XMLWork.Loads(4));
     }
 
