@@ -152,8 +152,8 @@ public partial class Host
         create.CanvasGrid = canvases;
         create.SpritesCub = Enumerable.Range(0, 10).Select(i => Blank(((char)('A' + i)).ToString())).ToArray();
         create.CubDemo1 = create.CubDemo2 = create.CubDemo3 = create.CubDemo4 = Pieces(
-            new[] { create.CuntDemo1Cub, create.CuntDemo2Cub, create.CuntDemo3Cub, create.CuntDemo4Cub }[mode - 1],
-            new[] { hint.CuntDemo1Cub, hint.CuntDemo2Cub, hint.CuntDemo3Cub, hint.CuntDemo4Cub }[mode - 1], level, mode + 2);
+            new[] { create.CubDemo1Index, create.CubDemo2Index, create.CubDemo3Index, create.CubDemo4Index }[mode - 1],
+            new[] { hint.CubCells1, hint.CubCells2, hint.CubCells3, hint.CubCells4 }[mode - 1], level, mode + 2);
 
         GameObject first = Make("CanvasFirst");
         first.AddComponent<Animator>();

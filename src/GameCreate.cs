@@ -13,8 +13,8 @@ public class GameCreate : MonoBehaviour
 	//Постоянное Поля с Уровнем
 
 	//Постоянное Поля1
-	//CuntDemo1Cub[Номер Уровня, Номер кубика в Уровне].
-	public int[,] CuntDemo1Cub= new int [,] {{10,13,0,0,0,0,0,0,0,0}, //1
+	//CubDemo1Index[Номер Уровня, Номер кубика в Уровне].
+	public int[,] CubDemo1Index= new int [,] {{10,13,0,0,0,0,0,0,0,0}, //1
 		{11,4,0,0,0,0,0,0,0,0}, //2
 		{8,12,0,0,0,0,0,0,0,0}, //3
 		{9,14,0,0,0,0,0,0,0,0}, //4
@@ -28,7 +28,7 @@ public class GameCreate : MonoBehaviour
 		{2,5,10,0,0,0,0,0,0,0},};//12
 
 	//Поля2 4х4
-	public int[,] CuntDemo2Cub = new int [,] {{12, 2, 4, 14, 0,0,0,0,0,0 }, //1
+	public int[,] CubDemo2Index = new int [,] {{12, 2, 4, 14, 0,0,0,0,0,0 }, //1
 		{1, 12, 1, 11, 10,0,0,0,0,0 }, //2
 		{14, 14, 2, 8, 0,0,0,0,0,0 }, //3
 		{1, 7, 2, 5,13,0,0,0,0,0 }, //4
@@ -43,7 +43,7 @@ public class GameCreate : MonoBehaviour
 	};
 
 	//Поля3 5х5
-	public int[,] CuntDemo3Cub = new int [,] {{13, 4, 2, 10, 14, 11,0,0,0,0 }, //1
+	public int[,] CubDemo3Index = new int [,] {{13, 4, 2, 10, 14, 11,0,0,0,0 }, //1
 		{3, 12, 14, 6, 9, 8,0,0,0,0 }, //2
 		{10, 3,  12, 5, 11, 13,0,0,0,0 }, //3
 		{4, 9, 6, 14, 5, 11,0,0,0,0 }, //4
@@ -63,7 +63,7 @@ public class GameCreate : MonoBehaviour
 	/// Start counts them and slot k reads column k-1. A zero placed before the last non-zero entry
 	/// would index CubDemo4[-1]. E.g. in row 1, slot 2 gets CubDemo4[2].
 	/// </summary>
-	public int[,] CuntDemo4Cub = new int [,] {{13,3,4,13,8,14,11,11,0,0}, //1
+	public int[,] CubDemo4Index = new int [,] {{13,3,4,13,8,14,11,11,0,0}, //1
 		{4,13,8,12,14,9,10,11,0,0}, //2
 		{8,13,13,4,6,5,6,10,3,0}, //3
 		{3,5 ,10, 13, 5, 12, 2, 10, 7, 5,}, //4
@@ -150,48 +150,48 @@ public class GameCreate : MonoBehaviour
 		}
 
 		//Скрытые кубики
-		int cuntHide = 0;
+		int cubCount = 0;
 
 		//Посчитать скрытые кубики для Демо режима 3х3
 		if (mod == 1) {
-			for (int i = 0; i < CuntDemo1Cub.GetLength (1); i++) {
+			for (int i = 0; i < CubDemo1Index.GetLength (1); i++) {
 				// Levels are 1-based, hence row n-1, and n must be 1-12. A mode outside 1-4 leaves
 				// the count at 0, so every slot is hidden.
-				if (CuntDemo1Cub [n-1,i] != 0) {
-					cuntHide++;
+				if (CubDemo1Index [n-1,i] != 0) {
+					cubCount++;
 				}
 
 			}
 		}
 		//Посчитать скрытые кубики для Демо режима 4х4
 		else if (mod == 2) {
-			for (int i = 0; i < CuntDemo2Cub.GetLength (1); i++) {
-				if (CuntDemo2Cub [n-1,i] != 0) {
-					cuntHide++;
+			for (int i = 0; i < CubDemo2Index.GetLength (1); i++) {
+				if (CubDemo2Index [n-1,i] != 0) {
+					cubCount++;
 				}
 
 			}
 		}
 		//Посчитать скрытые кубики для Демо режима 5х5
 		else if (mod == 3) {
-			for (int i = 0; i < CuntDemo3Cub.GetLength (1); i++) {
-				if (CuntDemo3Cub [n-1,i] != 0) {
-					cuntHide++;
+			for (int i = 0; i < CubDemo3Index.GetLength (1); i++) {
+				if (CubDemo3Index [n-1,i] != 0) {
+					cubCount++;
 				}
 
 			}
 		}
 		//Посчитать скрытые кубики для Демо режима 6х6
 		else if (mod == 4) {
-			for (int i = 0; i < CuntDemo4Cub.GetLength (1); i++) {
-				if (CuntDemo4Cub [n - 1, i] != 0) {
-					cuntHide++;
+			for (int i = 0; i < CubDemo4Index.GetLength (1); i++) {
+				if (CubDemo4Index [n - 1, i] != 0) {
+					cubCount++;
 				}
 			}
 		}
 
 		//присвоение максимального числа подсказок
-		Hint.maxNumberHint = cuntHide;
+		Hint.maxNumberHint = cubCount;
 
 
 		// GridActive holds one board per mode at index mode-1, so it needs four entries.
@@ -230,7 +230,7 @@ public class GameCreate : MonoBehaviour
 		//Заменяем по разрешению кубики
 		foreach (Transform item in transform) {
 			//Если кубик скрыт, то выкляючаем его
-			if (cuntHide < int.Parse (item.name)) {
+			if (cubCount < int.Parse (item.name)) {
 				item.gameObject.SetActive (false);
 				continue;
 			}
@@ -241,29 +241,29 @@ public class GameCreate : MonoBehaviour
 			//Присвоение кубиков для Демо 3х3
 			case 1:
 				// E.g. mode 1 level 5 has row {8,2,5}: slot "2" gets CubDemo1[1].
-				item.gameObject.GetComponent<DragCub> ().Cub = CubDemo1 [CuntDemo1Cub [n-1, int.Parse (item.name) - 1] - 1];
+				item.gameObject.GetComponent<DragCub> ().Cub = CubDemo1 [CubDemo1Index [n-1, int.Parse (item.name) - 1] - 1];
 				item.gameObject.GetComponent<DragCub> ().Starts ();
 				break;
 			//Присвоение кубиков для Демо 4х4
 			case 2:
-				item.gameObject.GetComponent<DragCub> ().Cub = CubDemo2 [CuntDemo2Cub [n-1, int.Parse (item.name) - 1] - 1];
+				item.gameObject.GetComponent<DragCub> ().Cub = CubDemo2 [CubDemo2Index [n-1, int.Parse (item.name) - 1] - 1];
 				item.gameObject.GetComponent<DragCub> ().Starts ();
 				break;
 			//Присвоение кубиков для Демо 5х5
 			case 3:
-				item.gameObject.GetComponent<DragCub> ().Cub = CubDemo3 [CuntDemo3Cub [n-1, int.Parse (item.name) - 1] - 1];
+				item.gameObject.GetComponent<DragCub> ().Cub = CubDemo3 [CubDemo3Index [n-1, int.Parse (item.name) - 1] - 1];
 				item.gameObject.GetComponent<DragCub> ().Starts ();
 				break;
 			//Присвоение кубиков для Демо 6х6
 			case 4:
-				item.gameObject.GetComponent<DragCub> ().Cub = CubDemo4 [CuntDemo4Cub [n-1, int.Parse (item.name) - 1] - 1];
+				item.gameObject.GetComponent<DragCub> ().Cub = CubDemo4 [CubDemo4Index [n-1, int.Parse (item.name) - 1] - 1];
 				item.gameObject.GetComponent<DragCub> ().Starts ();
 				break;
 			}
 		}
 
 		//Условия перемещения кубиков
-		if (cuntHide < 6) {
+		if (cubCount < 6) {
 			gameObject.GetComponent<RectTransform> ().sizeDelta = new Vector2 (gameObject.GetComponent<RectTransform> ().sizeDelta.x, 110);
 			gameObject.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (0, 60);
 			transform.GetComponent<GridLayoutGroup> ().constraintCount = 1;

@@ -29,7 +29,7 @@ public class Hint : MonoBehaviour {
     /// One row per level and one column per piece; each entry lists cell indices, each followed by
     /// a comma. Empty trailing entries pad the rows to the widest level.
     /// </summary>
-    public string[,] CuntDemo1Cub = new string[12, 4] {{"1,0,3,6,", "2,4,5,7,8,", "", "" },
+    public string[,] CubCells1 = new string[12, 4] {{"1,0,3,6,", "2,4,5,7,8,", "", "" },
         {"0,1,2,3,6," ,"4,5,7,8,", "", "" },
         {"0,1,2,4," , "3,6,7,8,5,", "", ""},
         {"0,1,2,3," , "4,5,6,7,8,", "", ""},
@@ -43,7 +43,7 @@ public class Hint : MonoBehaviour {
         {"2,5," , "4,7,8," , "6,3,0,1,", ""},
     };
 
-    public string[,] CuntDemo2Cub = new string[12, 6]{
+    public string[,] CubCells2 = new string[12, 6]{
         {"0,1,4,8,9,","12,13,","10,11,14,15,","2,3,5,6,7,","",""},
         {"0,","8,4,5,6,10,","12,","1,2,3,7,11,","9,13,14,15,",""},
         {"0,1,4,5,9,","2,3,6,7,11,","8,12,","10,13,14,15,","",""},
@@ -58,7 +58,7 @@ public class Hint : MonoBehaviour {
         {"14,15,11,","1,2,3,7,","4,8,12,","13,9,10,6,","0,",""},
     };
 
-    public string[,] CuntDemo3Cub = new string[12,8] {
+    public string[,] CubCells3 = new string[12,8] {
         {"6,7,11,12,13,","18,19,23,24,","16,17,","15,20,21,22,","3,4,8,9,14,","0,1,2,5,10,","","" },
         {"5,10,15,","3,4,9,13,14,","18,19,22,23,24,","16,17,20,21,","0,1,6,11,","2,7,12,8,","","" },
         {"0,5,10,1,","6,11,16,","17,22,23,24,19,","15,20,21,","2,3,4,7,12,","8,9,13,14,18,","","" },
@@ -73,7 +73,7 @@ public class Hint : MonoBehaviour {
         {"12,13,18,19,","5,10,15,","0,1,2,6,","11,16,21,20,","4,9,7,8,","17,22,23,24,","",""},
     };
 
-    public string[,] CuntDemo4Cub = new string[12, 10] {
+    public string[,] CubCells4 = new string[12, 10] {
         {"15,20,21,26,27,","18,24,30,","28,29,34,35,","11,16,17,22,23,","3,4,5,10,","7,8,9,13,14,","0,1,2,6,12,","19,25,31,32,33,","",""},
         {"4,5,10,11,","21,22,23,28,29,","12,13,14,7,","0,1,2,6,8,","18,24,30,25,31,","19,20,26,32,","27,33,34,35,","3,9,15,16,17,","",""},
         {"6,7,8,13,","23,29,35,28,34,","24,25,30,31,32,","4,5,10,11,","16,17,21,22,","12,18,19,","20,26,27,33,","3,9,15,14,","0,1,2,",""},
@@ -315,22 +315,22 @@ public class Hint : MonoBehaviour {
         string ss = string.Empty;
         if (Mod == 1)
         {
-            ss = CuntDemo1Cub[BaseProfile.Instance.CurrentLevel - 1, NumberHint];
+            ss = CubCells1[BaseProfile.Instance.CurrentLevel - 1, NumberHint];
         }
 
         if(Mod == 2)
         {
-            ss = CuntDemo2Cub[BaseProfile.Instance.CurrentLevel - 1, NumberHint];
+            ss = CubCells2[BaseProfile.Instance.CurrentLevel - 1, NumberHint];
         }
 
         if(Mod == 3)
         {
-            ss = CuntDemo3Cub[BaseProfile.Instance.CurrentLevel - 1, NumberHint];
+            ss = CubCells3[BaseProfile.Instance.CurrentLevel - 1, NumberHint];
         }
 
         if(Mod == 4)
         {
-            ss = CuntDemo4Cub[BaseProfile.Instance.CurrentLevel - 1, NumberHint];
+            ss = CubCells4[BaseProfile.Instance.CurrentLevel - 1, NumberHint];
         }
         
         for (int i = 0; i < ss.Length; i ++ )
