@@ -98,10 +98,10 @@ public class DragCub : MonoBehaviour
 
 		// Each call adds another EventTrigger, so calling Starts twice on one slot fires Click
 		// twice per drag.
-		Start1 ();
+		AddBeginDrag ();
 	}
 
-	void Start1()
+	void AddBeginDrag()
 	{
 		//Начало перетягивания
 		EventTrigger trigger = this.gameObject.AddComponent<EventTrigger>();

@@ -18,7 +18,7 @@ public class GrigCell : MonoBehaviour {
     GameObject[] CountCell;
     GameObject[] CellUpgrade;
     int upgradeCell;
-    int cellNado;
+    int cellFound;
 
     void Start()
     {
@@ -211,28 +211,28 @@ public class GrigCell : MonoBehaviour {
     /// changes and null is returned.
     /// </summary>
     public GameObject[] Upgrade(GameObject[] game) {
-        cellNado = 0;
+        cellFound = 0;
         upgradeCell = game.Length;
         CellUpgrade = new GameObject[game.Length];
         // Snap tolerance is half the spacing between cell 0 and cell 1, less 0.5; with cells 2
         // units apart, a child within 0.5 of a cell's centre on both axes matches it.
-        float ValueRas = (CountCell[1].transform.position.x - CountCell[0].gameObject.transform.position.x - 1) / 2;
+        float SnapDistance = (CountCell[1].transform.position.x - CountCell[0].gameObject.transform.position.x - 1) / 2;
         for (int i = 0; i < game.Length; i ++)
         {
             for (int j = 0; j < CountCell.Length; j++)
             {
-                if(Mathf.Abs(game[i].transform.position.x-CountCell[j].transform.position.x) < ValueRas)
+                if(Mathf.Abs(game[i].transform.position.x-CountCell[j].transform.position.x) < SnapDistance)
                 {
-                    if(Mathf.Abs(game[i].transform.position.y - CountCell[j].transform.position.y) < ValueRas)
+                    if(Mathf.Abs(game[i].transform.position.y - CountCell[j].transform.position.y) < SnapDistance)
                     {
                         // Locked and already filled cells never match, so a piece overlapping them
                         // is rejected as a whole.
                         if (CountCell[j].GetComponent<Image>().sprite == SpriteNull)
                         {
-                            // If the tolerance ever let one child match two cells, cellNado could
+                            // If the tolerance ever let one child match two cells, cellFound could
                             // exceed game.Length and this write would go out of range.
-                            CellUpgrade[cellNado] = CountCell[j];
-                            cellNado++;
+                            CellUpgrade[cellFound] = CountCell[j];
+                            cellFound++;
                         }
                     }
                 }
@@ -241,9 +241,9 @@ public class GrigCell : MonoBehaviour {
 
         // Placement needs an exact one-to-one match; CellUpgrade[i] lines up with game[i] because
         // cells are found in child order.
-        if(cellNado == upgradeCell)
+        if(cellFound == upgradeCell)
         {
-            for(int i = 0; i < cellNado; i++)
+            for(int i = 0; i < cellFound; i++)
             {
                 game[i].transform.position = CellUpgrade[i].transform.position;
                 // Every cell takes the sprite of the piece's first child, so all parts of a piece

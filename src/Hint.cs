@@ -142,8 +142,8 @@ public class Hint : MonoBehaviour {
 
         if (BaseProfile.Instance.ValueHint > 0)
         {
-            // Preobraz must run before the hint count drops and before MasCell is used below.
-            Preobraz();
+            // ParseCells must run before the hint count drops and before MasCell is used below.
+            ParseCells();
             BaseProfile.Instance.ValueHint--;
             ChildNumber.GetComponent<Text>().text = BaseProfile.Instance.ValueHint.ToString();
             if (BaseProfile.Instance.ValueHint == 0)
@@ -308,7 +308,7 @@ public class Hint : MonoBehaviour {
     /// Parses the comma-ended entry for the current level (1 based) and hint into MasCell; "0,3,6,"
     /// gives [0,3,6]. An empty entry gives no cells.
     /// </summary>
-    void Preobraz()
+    void ParseCells()
     {
         ListNumberCell.Clear();
         startIndex = -1;

@@ -83,10 +83,10 @@ public class MoveCub : MonoBehaviour {
         }
 
 
-        Proverka();
+        CheckPlace();
     }
 
-    void Proverka()
+    void CheckPlace()
     {
         // The check runs only once every finger is up, so a rotation release during a drag does
         // not try to place the piece.

@@ -35,15 +35,15 @@ public class XMLWork : MonoBehaviour
 
         string[] ValueRows = new string[Rows.Count];
 
-        int Lenth = 0;
+        int Index = 0;
         foreach (XmlNode xmln in Rows)
         {
             // Only entries whose position matches their Row number get a value; others stay null.
-            if(xmln.Attributes["name"].Value == "Row" + (Lenth+1))
+            if(xmln.Attributes["name"].Value == "Row" + (Index+1))
             {
-                ValueRows[Lenth] = xmln.Attributes["name"].Value;
+                ValueRows[Index] = xmln.Attributes["name"].Value;
             }
-            Lenth++;
+            Index++;
         }
 
         return ValueRows;
