@@ -19,14 +19,14 @@ public class DragCub : MonoBehaviour
 	GameObject active;
 
 	//Рандом для кубиков
-	int rn;
+	int turns;
 
 	//Номер режима
 	int NumberMod;
 	//Номер Уровня
 	int NumberLevel;
 
-	Sprite sp;
+	Sprite sprite;
 
 	void Start () 
 	{
@@ -42,7 +42,7 @@ public class DragCub : MonoBehaviour
 		// Each call takes one sprite from GameCreate, so each slot gets its own. Mode and level
 		// are read again here because Starts runs right after AddComponent, before this
 		// component's Start.
-		sp = GameCreate.getSprites ();
+		sprite = GameCreate.getSprites ();
 
 		//Получаем номер режима
 		NumberMod = BaseProfile.Instance.CurrentMode;
@@ -53,14 +53,14 @@ public class DragCub : MonoBehaviour
 		foreach (Transform item in Cub.transform) {
 			// Sets the sprite on the prefab's own children, so every later copy of Cub carries it
 			// too.
-			item.gameObject.GetComponent<Image> ().sprite = sp;
+			item.gameObject.GetComponent<Image> ().sprite = sprite;
 		}
 
 		//Временый объект 
 		GameObject go = Instantiate (Cub);
 
 		//Рандом для кубиков
-		rn = Random.Range (0, 4);
+		turns = Random.Range (0, 4);
 
 
 		//Если первый кубик, то поворачиваем его для подсказки
@@ -73,9 +73,9 @@ public class DragCub : MonoBehaviour
 			}
 
 		} else {
-			// rn is drawn once here and reused in Click, so the dragged copy keeps the preview's
+			// turns is drawn once here and reused in Click, so the dragged copy keeps the preview's
 			// quarter turn (0, 90, 180 or 270 degrees).
-			go.transform.Rotate (new Vector3 (0f, 0f, 1f), (90f* rn));
+			go.transform.Rotate (new Vector3 (0f, 0f, 1f), (90f* turns));
 		}
 		go.SetActive (true);
 		go.transform.SetParent (this.gameObject.transform);
@@ -136,7 +136,7 @@ public class DragCub : MonoBehaviour
 		//Создаем клон
 		GameObject go = Instantiate (Cub);
 		foreach (Transform item in go.transform) {
-			item.gameObject.GetComponent<Image> ().sprite = sp;
+			item.gameObject.GetComponent<Image> ().sprite = sprite;
 		}
 
 
@@ -148,7 +148,7 @@ public class DragCub : MonoBehaviour
 			}
 
 		} else {
-			go.transform.Rotate (new Vector3 (0f, 0f, 1f), (90f* rn));
+			go.transform.Rotate (new Vector3 (0f, 0f, 1f), (90f* turns));
 		}
 
 

@@ -312,34 +312,34 @@ public class Hint : MonoBehaviour {
     {
         ListNumberCell.Clear();
         startIndex = -1;
-        string ss = string.Empty;
+        string entry = string.Empty;
         if (Mod == 1)
         {
-            ss = CubCells1[BaseProfile.Instance.CurrentLevel - 1, NumberHint];
+            entry = CubCells1[BaseProfile.Instance.CurrentLevel - 1, NumberHint];
         }
 
         if(Mod == 2)
         {
-            ss = CubCells2[BaseProfile.Instance.CurrentLevel - 1, NumberHint];
+            entry = CubCells2[BaseProfile.Instance.CurrentLevel - 1, NumberHint];
         }
 
         if(Mod == 3)
         {
-            ss = CubCells3[BaseProfile.Instance.CurrentLevel - 1, NumberHint];
+            entry = CubCells3[BaseProfile.Instance.CurrentLevel - 1, NumberHint];
         }
 
         if(Mod == 4)
         {
-            ss = CubCells4[BaseProfile.Instance.CurrentLevel - 1, NumberHint];
+            entry = CubCells4[BaseProfile.Instance.CurrentLevel - 1, NumberHint];
         }
         
-        for (int i = 0; i < ss.Length; i ++ )
+        for (int i = 0; i < entry.Length; i ++ )
         {
-            if(ss[i].ToString() == ",")
+            if(entry[i].ToString() == ",")
             {
                 // Each number lies between the previous comma and this one; a missing final comma
                 // drops the last number.
-                ListNumberCell.Add(int.Parse( ss.Substring(startIndex + 1, i-startIndex-1)));
+                ListNumberCell.Add(int.Parse( entry.Substring(startIndex + 1, i-startIndex-1)));
                 startIndex = i;
             }
         }

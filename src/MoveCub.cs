@@ -5,9 +5,9 @@ using UnityEngine;
 /// fingers snaps it into place.
 /// </summary>
 public class MoveCub : MonoBehaviour {
-	Camera c;
+	Camera mainCamera;
     Vector2 mousePos;
-    Vector3 p, Drag;
+    Vector3 touchPoint, DragOffset;
 
     float Angle;
     float StartAngle;
@@ -18,9 +18,9 @@ public class MoveCub : MonoBehaviour {
     public GameObject active;
 	// Use this for initialization
 	void Start () {
-        Drag = Vector3.zero;
-        p = new Vector3();
-		c = Camera.main;
+        DragOffset = Vector3.zero;
+        touchPoint = new Vector3();
+		mainCamera = Camera.main;
         mousePos = new Vector2();
         isDrag = true;
 	}
@@ -33,11 +33,11 @@ public class MoveCub : MonoBehaviour {
 
         StartAngle = gameObject.transform.eulerAngles.z;
         mousePos.x = Input.GetTouch(0).position.x;
-        mousePos.y = c.pixelHeight - (c.pixelHeight - Input.GetTouch(0).position.y);
-        p = c.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, DragCub.VecPos));
+        mousePos.y = mainCamera.pixelHeight - (mainCamera.pixelHeight - Input.GetTouch(0).position.y);
+        touchPoint = mainCamera.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, DragCub.VecPos));
         // Keeps the offset between the touch and the piece's centre so it does not jump under the
         // finger.
-        Drag = c.ScreenToWorldPoint(new Vector3 (mousePos.x, mousePos.y, DragCub.VecPos)) - gameObject.transform.position;
+        DragOffset = mainCamera.ScreenToWorldPoint(new Vector3 (mousePos.x, mousePos.y, DragCub.VecPos)) - gameObject.transform.position;
 
         isDrag = true;
 
@@ -118,32 +118,32 @@ public class MoveCub : MonoBehaviour {
                 {
                     rotate = true;
                     mousePos.x = Input.GetTouch(1).position.x;
-                    mousePos.y = c.pixelHeight - (c.pixelHeight - Input.GetTouch(1).position.y);
-                    p = c.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, DragCub.VecPos));
+                    mousePos.y = mainCamera.pixelHeight - (mainCamera.pixelHeight - Input.GetTouch(1).position.y);
+                    touchPoint = mainCamera.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, DragCub.VecPos));
 
                     StartAngle = gameObject.transform.eulerAngles.z;
 
                     // A points along the negative x axis; Vector3.Angle returns 0 to 180, so the y
                     // test below expands it to a full turn.
                     Vector3 A = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 0) - new Vector3(gameObject.transform.position.x + 5, gameObject.transform.position.y, 0);
-                    Vector3 B = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 0) - new Vector3(p.x, p.y, 0);
+                    Vector3 B = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 0) - new Vector3(touchPoint.x, touchPoint.y, 0);
 
                     Angle = Vector3.Angle(A, B);
-                    if (p.y < gameObject.transform.position.y)
+                    if (touchPoint.y < gameObject.transform.position.y)
                     {
                         Angle = 360 - Vector3.Angle(A, B);
                     }
                 }
 
                 mousePos.x = Input.GetTouch(1).position.x;
-                mousePos.y = c.pixelHeight - (c.pixelHeight - Input.GetTouch(1).position.y);
-                p = c.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, DragCub.VecPos));
+                mousePos.y = mainCamera.pixelHeight - (mainCamera.pixelHeight - Input.GetTouch(1).position.y);
+                touchPoint = mainCamera.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, DragCub.VecPos));
 
                 Vector3 A1 = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 0) - new Vector3(gameObject.transform.position.x + 5, gameObject.transform.position.y, 0);
-                Vector3 B1 = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 0) - new Vector3(p.x, p.y, 0);
+                Vector3 B1 = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, 0) - new Vector3(touchPoint.x, touchPoint.y, 0);
 
                 float Angle1 = Vector3.Angle(A1, B1);
-                if (p.y < gameObject.transform.position.y)
+                if (touchPoint.y < gameObject.transform.position.y)
                 {
                     Angle1 = 360 - Vector3.Angle(A1, B1);
                 }
@@ -183,9 +183,9 @@ public class MoveCub : MonoBehaviour {
                                     }
                     }
                     mousePos.x = Input.GetTouch(0).position.x;
-                    mousePos.y = c.pixelHeight - (c.pixelHeight - Input.GetTouch(0).position.y);
-                    p = c.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, DragCub.VecPos));
-                    transform.position = new Vector3(p.x - Drag.x, p.y - Drag.y, DragCub.VecPos);
+                    mousePos.y = mainCamera.pixelHeight - (mainCamera.pixelHeight - Input.GetTouch(0).position.y);
+                    touchPoint = mainCamera.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, DragCub.VecPos));
+                    transform.position = new Vector3(touchPoint.x - DragOffset.x, touchPoint.y - DragOffset.y, DragCub.VecPos);
                 }
         }
         else if(Input.touchCount == 0 && isDrag)
