@@ -81,9 +81,8 @@ public class DragCub : MonoBehaviour
 		go.transform.SetParent (this.gameObject.transform);
 		// The preview sits at 0.14 scale inside the slot, while the dragged copy is full size.
 		go.transform.localScale = new Vector3 (0.14f,0.14f,0.14f);
-		Vector3 temp =  gameObject.transform.position;
 		// VecPos is static, so it holds the z of whichever slot set it last.
-		VecPos = temp.z;
+		VecPos = gameObject.transform.position.z;
 		go.transform.position = this.gameObject.transform.position;
 
 
@@ -157,8 +156,7 @@ public class DragCub : MonoBehaviour
 		// Parented to the board canvas, not the slot, so it can move over the board.
 		go.transform.SetParent (Canvas.transform);
 		go.transform.localScale = Vector3.one;
-		Vector3 temp =  gameObject.transform.position;
-		VecPos = temp.z;
+		VecPos = gameObject.transform.position.z;
 		go.transform.position = this.gameObject.transform.position;
 		go.AddComponent<MoveCub>();
 		// MoveCub is handed the hidden preview through active.

@@ -293,9 +293,8 @@ public class GameCreate : MonoBehaviour
 
 		int count = SpritesCub.Length;
 		//Число рандомное для кубиков
-		int pos = 0;
 		// ListSprite is never cleared here, so no sprite repeats within the scene.
-		pos = Random.Range (0, count);
+		int pos = Random.Range (0, count);
 
 		//Цикл который будет отдавать не использованый спрайт
 		while (ListSprite.Contains (pos)) {

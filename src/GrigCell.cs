@@ -216,7 +216,7 @@ public class GrigCell : MonoBehaviour {
         CellUpgrade = new GameObject[game.Length];
         // Snap tolerance is half the spacing between cell 0 and cell 1, less 0.5; with cells 2
         // units apart, a child within 0.5 of a cell's centre on both axes matches it.
-        float SnapDistance = (CountCell[1].transform.position.x - CountCell[0].gameObject.transform.position.x - 1) / 2;
+        float SnapDistance = (CountCell[1].transform.position.x - CountCell[0].transform.position.x - 1) / 2;
         for (int i = 0; i < game.Length; i ++)
         {
             for (int j = 0; j < CountCell.Length; j++)

@@ -98,16 +98,16 @@ public class Hint : MonoBehaviour {
         switch (Mod)
         {
             case 1:
-                Cal3x3[0].gameObject.transform.parent.gameObject.SetActive(true);
+                Cal3x3[0].transform.parent.gameObject.SetActive(true);
                 break;
             case 2:
-                Cal4x4[0].gameObject.transform.parent.gameObject.SetActive(true);
+                Cal4x4[0].transform.parent.gameObject.SetActive(true);
                 break;
             case 3:
-                Cal5x5[0].gameObject.transform.parent.gameObject.SetActive(true);
+                Cal5x5[0].transform.parent.gameObject.SetActive(true);
                 break;
             case 4:
-                Cal6x6[0].gameObject.transform.parent.gameObject.SetActive(true);
+                Cal6x6[0].transform.parent.gameObject.SetActive(true);
                 break;
         }
         this.NumberHint = 0;
@@ -335,7 +335,7 @@ public class Hint : MonoBehaviour {
         
         for (int i = 0; i < entry.Length; i ++ )
         {
-            if(entry[i].ToString() == ",")
+            if(entry[i] == ',')
             {
                 // Each number lies between the previous comma and this one; a missing final comma
                 // drops the last number.
